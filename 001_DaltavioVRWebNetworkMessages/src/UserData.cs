@@ -38,8 +38,6 @@ namespace Daltavio.VRWeb.NetworkMessages
             AvatarModel = ReadString(data, ref offset);
             IsVrMessage = ReadBytes<bool>(data, ref offset);
 
-            offset -= 3;
-
             uint length = ReadBytes<uint>(data, ref offset);
             // The comparison is done in long, so a large uint length cannot overflow the int
             // addition.

@@ -42,7 +42,6 @@ namespace Daltavio.VRWeb.NetworkMessages
             AvatarLink = ReadString(data, ref offset);
             AvatarModel = ReadString(data, ref offset);
             IsTransferred = ReadBytes<bool>(data, ref offset);
-            offset -= 3;
         }
     }
 }

@@ -21,6 +21,7 @@ namespace Daltavio.VRWeb.Core
 
         private Renderer m_DestinationMarkerRenderer;
 
+        [SerializeField]
         private TeleporterSettings m_TeleporterSettings;
         #endregion
         #region Builtins

@@ -1,10 +1,7 @@
 using System;
-using AOT;
 using Daltavio.Processes;
 using Daltavio.UI;
 using Daltavio.Utils;
-using Daltavio.VRWeb.HTML;
-using Daltavio.VRWeb.Portal;
 using Daltavio.VRWeb.Processes;
 using Daltavio.VRWeb.Utils;
 using UnityEngine;
@@ -12,7 +9,6 @@ using UnityEngine.Networking;
 using VRWeb.Core.HopperRoot;
 using VRWeb.Core.Scene;
 using VRWeb.Core.VRML;
-using VRWebToolkit.Logic.JSAPI;
 using vrweb.toolkit.uri;
 using Object = UnityEngine.Object;
 using UWR = UnityEngine.Networking.UnityWebRequest;
