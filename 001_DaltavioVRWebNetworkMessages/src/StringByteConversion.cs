@@ -22,8 +22,11 @@ namespace Daltavio.VRWeb.NetworkMessages
             var result = new List<byte>(4 + str.Length * 4);
 
             uint actualLength = 0;
-            foreach (char c in str)
+            for (int i = 0; i < str.Length; i++)
             {
+                // A surrogate pair is one code point above U+FFFF and takes the 4-byte form; a lone
+                // surrogate is kept as its own 3-byte form.
+                int c = char.IsSurrogatePair(str, i) ? char.ConvertToUtf32(str[i], str[++i]) : str[i];
                 if (c <= 0x7F)
                 {
                     actualLength += 1;
