@@ -1,8 +1,6 @@
-using System;
 using Daltavio.Processes;
 using Daltavio.UI;
 using Daltavio.Utils;
-using Daltavio.VRWeb.Processes;
 using Daltavio.VRWeb.Utils;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -10,8 +8,6 @@ using VRWeb.Core.HopperRoot;
 using VRWeb.Core.Scene;
 using VRWeb.Core.VRML;
 using vrweb.toolkit.uri;
-using Object = UnityEngine.Object;
-using UWR = UnityEngine.Networking.UnityWebRequest;
 
 namespace Daltavio.VRWeb.Processes
 {
