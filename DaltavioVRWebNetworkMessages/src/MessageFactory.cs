@@ -20,8 +20,7 @@ namespace Daltavio.VRWeb.NetworkMessages
                 throw new ArgumentException("Invalid message data: too short to contain message type");
             }
 
-            int index = 0;
-            return (MessageType)BitConverter.ToInt16(data, index);
+            return (MessageType)BitConverter.ToInt16(data, 0);
         }
     }
 }

@@ -68,8 +68,8 @@ namespace Daltavio.VRWeb.Core
         {
             // The prefab is a child of m_DestinationMarker, so it follows the marker's pose and is
             // shown and hidden with it.
-            GameObject TDV = Instantiate(m_TeleporterSettings.TeleporterDestionMarkerPrefab, m_DestinationMarker.transform);
-            m_DestinationMarkerRenderer = TDV.GetComponent<Renderer>();
+            GameObject markerInstance = Instantiate(m_TeleporterSettings.TeleporterDestionMarkerPrefab, m_DestinationMarker.transform);
+            m_DestinationMarkerRenderer = markerInstance.GetComponent<Renderer>();
             // Nothing is visible until Show is called.
             Hide();
         }

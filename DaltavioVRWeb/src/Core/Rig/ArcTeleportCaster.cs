@@ -28,16 +28,14 @@ namespace Daltavio.VRWeb.Core.Rig
             float arclength = 0f;
 
 
-            var trans = transform;
-            var trans_pos = trans.position;
-            Vector3 position = trans_pos;
+            Vector3 position = transform.position;
             Vector3 previousPos = position;
 
             m_RaySegments.Clear();
             m_RaySegments.Add(position);
 
             //Make the initial velocity of the projection.
-            Vector3 velocity = trans.forward * VelocityMagnitude;
+            Vector3 velocity = transform.forward * VelocityMagnitude;
 
             // Make the initial acceleration of the projection.
             Vector3 acceleration = new Vector3(0f, -Gravity, 0f);
